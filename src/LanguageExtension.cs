@@ -15,7 +15,7 @@ namespace LanguageService
     {
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
-        public static bool SaveToFile(this LanguageService config)
+        public static bool SaveToFile(this LanguageService service)
         {
             try
             {
@@ -24,7 +24,7 @@ namespace LanguageService
                 var xmlObj = new LanguageFile();
                 var languages = new List<LanguageFileLanguage>();
 
-                foreach (Language item in config.LanguageItems)
+                foreach (Language item in service.LanguageItems)
                 {
                     languages.Add(new LanguageFileLanguage() { Code = item.Code, Key = item.Key, Value = item.Value });
                 }

@@ -19,9 +19,9 @@ namespace LanguageService
         private readonly string ENG = Iso639languages.en_us.ToString();
         private readonly string FRA = Iso639languages.fr_fr.ToString();
         private readonly string SPA = Iso639languages.es_es.ToString();
-        public LanguageService(Iso639languages defaultLanugage)
+        public LanguageService(Iso639languages defaultLanguage)
         {
-            SelectedLanguage = defaultLanugage;
+            SelectedLanguage = defaultLanguage;
             LanguageItems = new List<Language>() { };
             LanguageItems = new List<Language>();
         }
@@ -202,13 +202,13 @@ namespace LanguageService
         {
             // Cycles in enum declaration order and wraps from the last value back to the first,
             // e.g. es_es goes to en_us.
-            List<Iso639languages> allUsers = Enum.GetValues(typeof(Iso639languages)).Cast<Iso639languages>().ToList();
-            if (allUsers != null && allUsers.Any())
+            List<Iso639languages> allLanguages = Enum.GetValues(typeof(Iso639languages)).Cast<Iso639languages>().ToList();
+            if (allLanguages != null && allLanguages.Any())
             {
                 // An undefined SelectedLanguage gives -1, which is incremented to 0, so the cycle
                 // restarts at en_us.
-                var selectedIndex = allUsers.IndexOf(SelectedLanguage);
-                if (selectedIndex < allUsers.Count - 1)
+                var selectedIndex = allLanguages.IndexOf(SelectedLanguage);
+                if (selectedIndex < allLanguages.Count - 1)
                 {
                     selectedIndex++;
                 }
@@ -217,7 +217,7 @@ namespace LanguageService
                     selectedIndex = 0;
                 }
 
-                SelectedLanguage = allUsers.ElementAt(selectedIndex);
+                SelectedLanguage = allLanguages.ElementAt(selectedIndex);
             }
         }
     }
