@@ -22,7 +22,6 @@ namespace LanguageService
         public LanguageService(Iso639languages defaultLanguage)
         {
             SelectedLanguage = defaultLanguage;
-            LanguageItems = new List<Language>() { };
             LanguageItems = new List<Language>();
         }
 
@@ -91,12 +90,10 @@ namespace LanguageService
                         }
                         var serializer = new XmlSerializer(typeof(LanguageFile));
 
-                        var filePath = filename;
-
                         var settings = new XmlReaderSettings();
                         settings.IgnoreComments = true;
 
-                        using (XmlReader reader = XmlReader.Create(filePath, settings))
+                        using (XmlReader reader = XmlReader.Create(filename, settings))
                         {
                             var xmlObj = (LanguageFile)serializer.Deserialize(reader);
 
